@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using BRASATEC.Data.ConjointAttributes;
-using CBCData;
+using static BRASATEC.Data.CBC.CBCData;
 
 namespace BRASATEC.Data.CBC
 {
@@ -103,10 +103,10 @@ namespace BRASATEC.Data.CBC
 
                 // Parse data into format acceptable for respondent data
                 int iNumTasks = dver.NumTasks;
-                // CoTie answers give one chosen-concept number per task, plus one dual-none code
-                // per task when DualResponse is set. For example, 8 tasks with dual none expect 16
-                // values.
-                if (this.enumResponseType == ChoiceTaskResponseType.CoTie)
+                // Discrete-choice answers give one chosen-concept number per task, plus one dual-none
+                // code per task when DualResponse is set. For example, 8 tasks with dual none expect
+                // 16 values.
+                if (this.enumResponseType == ChoiceTaskResponseType.PerTask)
                 {
                     // Get number of responses expected
                     int iNumResponses = iNumTasks;
@@ -215,10 +215,8 @@ namespace BRASATEC.Data.CBC
 
                         // Responses
                         double[] adResp = new double[iNumTaskConcepts];
-                        // Only design concepts are filled from the input here. The constructed
-                        // none slot stays 0 even though a value was counted for it, so index
-                        // drifts onto the next task's values.
-                        for (int c = 0; c < dver[i].NumConcepts; c++)
+                        // Design concepts, then the constructed none slot when there is one
+                        for (int c = 0; c < iNumTaskConcepts; c++)
                             adResp[c] = adResponses[index++];
                         task.Responses = adResp;
 

@@ -1,6 +1,6 @@
 using System;
 using BRASATEC.Data.Legacy;
-using CBCData;
+using static BRASATEC.Data.CBC.CBCData;
 
 namespace BRASATEC.Data.CBC
 {

@@ -6,7 +6,6 @@
 using System;
 
 using BRASATEC.Data.IO;
-using BRASATEC.Data.SMRD;
 
 namespace BRASATEC.Data.CBC
 {

@@ -12,7 +12,6 @@ using BRASATEC.Data.CBC;
 using BRASATEC.Data.IO;
 using BRASATEC.Forms.Controls;
 using BRASATEC.Application;
-using BRASATEC.Globalization;
 
 namespace BRASATEC.Forms.Controls.CBC
 {
