@@ -135,6 +135,7 @@ namespace BRASATEC.Tests
 
 					view.DesignHasNone = true;
 					Assert.False(ck.Enabled);
+					Assert.False(view.DualResponseNone);
 					rdConstantSum.PerformClick();
 					rdChoice.PerformClick();
 					Assert.False(ck.Enabled);

@@ -103,9 +103,9 @@ namespace BRASATEC.Data.CBC
 
                 // Parse data into format acceptable for respondent data
                 int iNumTasks = dver.NumTasks;
-                // Discrete-choice answers give one chosen-concept number per task, plus one dual-none
-                // code per task when DualResponse is set. For example, 8 tasks with dual none expect
-                // 16 values.
+                // PerTask answers give one chosen-concept number per task, plus one dual-none code
+                // per task when DualResponse is set. For example, 8 tasks with dual none expect 16
+                // values.
                 if (this.enumResponseType == ChoiceTaskResponseType.PerTask)
                 {
                     // Get number of responses expected

@@ -107,9 +107,9 @@ namespace BRASATEC.Forms.Controls.CBC
 
         public bool DualResponseNone
         {
-            // A tick counts only under discrete choice, because disabling the box does not clear
-            // it; a tick left after switching to chip allocation is ignored.
-            get { return rdChoice.Checked && ckDualResponseNone.Checked; }
+            // A tick counts only under discrete choice and without a none in the design, because
+            // disabling the box does not clear it; a tick left behind is ignored.
+            get { return rdChoice.Checked && !bDesignHasNone && ckDualResponseNone.Checked; }
         }
 
         public bool DesignHasNone
