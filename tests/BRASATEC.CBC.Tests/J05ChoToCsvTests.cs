@@ -16,7 +16,7 @@ namespace BRASATEC.Tests
 			string strDir = TestSupport.TempDir();
 			string strCho = TestSupport.WriteFile(strDir, "study.cho", J03ChoReadTests.Cho);
 			string strCsv = Path.Combine(strDir, "study.csv");
-			CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			CultureInfo culture = new CultureInfo("en-US");
 			culture.TextInfo.ListSeparator = ";";
 			string strResults = string.Empty;
 			bool bResult = false;
