@@ -27,30 +27,13 @@ namespace BRASATEC.Tests
 			return data;
 		}
 
-		private static List<CBCRespondent> ReadAll(CBCData data)
-		{
-			List<CBCRespondent> lstResp = new List<CBCRespondent>();
-			data.OpenDataFile();
-			try
-			{
-				CBCRespondent resp;
-				while (data.ReadNextRespondent(out resp))
-					lstResp.Add(resp);
-			}
-			finally
-			{
-				data.CloseDataFile();
-			}
-			return lstResp;
-		}
-
 		[Fact]
 		public void RespondentsTasksConceptsAndResponsesAreRead()
 		{
 			// A blank line between respondents, and one at the end, ends a respondent.
 			CBCData data = NewData(Labels + Rows.Replace("\n2,1,1", "\n\n2,1,1") + "\n", ChoiceTaskNoneOption.NotPresent);
 			Assert.Equal(ChoiceTaskResponseType.PerConcept, data.GetResponseType());
-			List<CBCRespondent> lstResp = ReadAll(data);
+			List<CBCRespondent> lstResp = TestSupport.ReadAll(data);
 
 			Assert.Equal(2, lstResp.Count);
 			Assert.Equal("1", lstResp[0].RespondentID);
@@ -69,7 +52,7 @@ namespace BRASATEC.Tests
 		public void WithoutLabelRowTheFirstLineIsData()
 		{
 			CBCData data = NewData(Rows, ChoiceTaskNoneOption.Present);
-			List<CBCRespondent> lstResp = ReadAll(data);
+			List<CBCRespondent> lstResp = TestSupport.ReadAll(data);
 
 			Assert.Equal(2, lstResp.Count);
 			Assert.Equal(2, lstResp[0].Tasks[0].NumConcepts);
@@ -124,13 +107,13 @@ namespace BRASATEC.Tests
 		{
 			// A value that is not a number, on line 3 (the label row is line 1).
 			CBCData data = NewData(Labels + "1,1,1,1,2,60\n1,1,2,x,3,40\n", ChoiceTaskNoneOption.NotPresent);
-			Exception ex = Assert.Throws<Exception>(() => ReadAll(data));
+			Exception ex = Assert.Throws<Exception>(() => TestSupport.ReadAll(data));
 			Assert.Contains("on line 3:", ex.Message);
 			Assert.Contains("There was an error parsing a line.", ex.Message);
 
 			// Too few values, on line 3 of a file without labels.
 			data = NewData("1,1,1,1,2,60\n1,1,2,2,3,40\n2,1,1,5\n", ChoiceTaskNoneOption.NotPresent);
-			ex = Assert.Throws<Exception>(() => ReadAll(data));
+			ex = Assert.Throws<Exception>(() => TestSupport.ReadAll(data));
 			Assert.Contains("on line 3:", ex.Message);
 			Assert.Contains("There are not enough tokens to create a task.", ex.Message);
 

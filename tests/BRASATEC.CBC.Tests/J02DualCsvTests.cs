@@ -30,29 +30,12 @@ namespace BRASATEC.Tests
 			return data;
 		}
 
-		private static List<CBCRespondent> ReadAll(CBCData data)
-		{
-			List<CBCRespondent> lstResp = new List<CBCRespondent>();
-			data.OpenDataFile();
-			try
-			{
-				CBCRespondent resp;
-				while (data.ReadNextRespondent(out resp))
-					lstResp.Add(resp);
-			}
-			finally
-			{
-				data.CloseDataFile();
-			}
-			return lstResp;
-		}
-
 		[Fact]
 		public void DiscreteChoiceGivesEachRespondentItsVersion()
 		{
 			CBCData data = NewData(DesignTwoVersions, "RespID,Version,T1,T2,T3\n101,1,2,1\n102,2,3,1,2\n",
 				ChoiceTaskResponseType.PerTask, ChoiceTaskNoneOption.NotPresent);
-			List<CBCRespondent> lstResp = ReadAll(data);
+			List<CBCRespondent> lstResp = TestSupport.ReadAll(data);
 
 			Assert.Equal(2, lstResp.Count);
 			Assert.Equal("101", lstResp[0].RespondentID);
@@ -74,7 +57,7 @@ namespace BRASATEC.Tests
 		{
 			string strDesign = "1,1,1,1,2\n1,1,2,2,1\n1,2,1,2,2\n1,2,2,1,1\n1,3,1,1,1\n1,3,2,2,2\n";
 			CBCData data = NewData(strDesign, "7,1,1,1,2,2,1,0\n", ChoiceTaskResponseType.PerTask, ChoiceTaskNoneOption.DualResponse);
-			ChoiceTask[] aoTasks = ReadAll(data)[0].Tasks;
+			ChoiceTask[] aoTasks = TestSupport.ReadAll(data)[0].Tasks;
 
 			Assert.Equal(new double[] { 1, 0 }, aoTasks[0].Responses);
 			Assert.Equal(new double[] { 0, 1 }, aoTasks[1].Responses);
@@ -89,7 +72,7 @@ namespace BRASATEC.Tests
 		{
 			string strDesign = "1,1,1,1,2\n1,1,2,2,1\n1,2,1,2,2\n1,2,2,1,1\n1,3,1,1,1\n1,3,2,2,2\n";
 			CBCData data = NewData(strDesign, "5,1,10,20,70,30,40,30,0,100,0\n", ChoiceTaskResponseType.PerConcept, ChoiceTaskNoneOption.Present);
-			ChoiceTask[] aoTasks = ReadAll(data)[0].Tasks;
+			ChoiceTask[] aoTasks = TestSupport.ReadAll(data)[0].Tasks;
 
 			Assert.Equal(new double[] { 10, 20, 70 }, aoTasks[0].Responses);
 			Assert.Equal(new double[] { 30, 40, 30 }, aoTasks[1].Responses);
@@ -106,7 +89,7 @@ namespace BRASATEC.Tests
 
 			Assert.True(DualCSVChoiceFile.DesignHasNoneOption(data.DataFile, TestSupport.Settings.CurrentCulture));
 			Assert.Equal(ChoiceTaskNoneOption.Present, data.GetNoneOption());
-			ChoiceTask[] aoTasks = ReadAll(data)[0].Tasks;
+			ChoiceTask[] aoTasks = TestSupport.ReadAll(data)[0].Tasks;
 			Assert.Equal(2, aoTasks[1].NumConcepts);
 			Assert.Equal(new double[] { 0, 100 }, aoTasks[1].Responses);
 			Assert.Equal(ChoiceTaskNoneOption.Present, aoTasks[1].NoneOption);
@@ -122,7 +105,7 @@ namespace BRASATEC.Tests
 		public void BadResponseRowsAreReported(string strRow, string strMessage)
 		{
 			CBCData data = NewData(DesignTwoVersions, "102,1,1,1\n" + strRow + "\n", ChoiceTaskResponseType.PerTask, ChoiceTaskNoneOption.NotPresent);
-			Exception ex = Assert.ThrowsAny<Exception>(() => ReadAll(data));
+			Exception ex = Assert.ThrowsAny<Exception>(() => TestSupport.ReadAll(data));
 			Assert.Contains("responses.csv", ex.Message);
 			Assert.Contains(strMessage, ex.Message);
 		}

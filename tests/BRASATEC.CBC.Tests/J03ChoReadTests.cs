@@ -22,17 +22,6 @@ namespace BRASATEC.Tests
 		// 201: chip allocation with a none concept; attribute 2 holds a fractional level.
 		private const string Chs = "201 0 2 1 1\n\n2\n1 2\n2 1.5\n60 30 10 8\n";
 
-		private static List<CBCRespondent> ReadAll(CBCData data)
-		{
-			List<CBCRespondent> lstResp = new List<CBCRespondent>();
-			data.OpenDataFile();
-			CBCRespondent resp;
-			while (data.ReadNextRespondent(out resp))
-				lstResp.Add(resp);
-			data.CloseDataFile();
-			return lstResp;
-		}
-
 		private static CBCData Open(string strName, string strText)
 		{
 			CBCData data = new CBCData();
@@ -51,7 +40,7 @@ namespace BRASATEC.Tests
 				Assert.Equal(ChoiceTaskNoneOption.Present, data.GetNoneOption());
 				Assert.Equal(ChoiceTaskResponseType.PerTask, data.GetResponseType());
 
-				List<CBCRespondent> lstResp = ReadAll(data);
+				List<CBCRespondent> lstResp = TestSupport.ReadAll(data);
 				Assert.Equal(2, lstResp.Count);
 				CBCRespondent resp = lstResp[0];
 				Assert.Equal("101", resp.RespondentID);
@@ -76,7 +65,7 @@ namespace BRASATEC.Tests
 			{
 				CBCData data = Open("dual.cho", Dual);
 				Assert.Equal(ChoiceTaskNoneOption.DualResponse, data.GetNoneOption());
-				CBCRespondent resp = ReadAll(data)[0];
+				CBCRespondent resp = TestSupport.ReadAll(data)[0];
 				Assert.Equal(2, resp.Tasks[0].NumConcepts);
 				Assert.Equal(new double[] { 1, 0 }, resp.Tasks[0].Responses);
 				Assert.Equal(DualNoneResponse.WouldNotBuy, resp.Tasks[0].DualResponseChoice);
@@ -92,7 +81,7 @@ namespace BRASATEC.Tests
 			{
 				CBCData data = Open("study.chs", Chs);
 				Assert.Equal(ChoiceTaskResponseType.PerConcept, data.GetResponseType());
-				ChoiceTask task = ReadAll(data)[0].Tasks[0];
+				ChoiceTask task = TestSupport.ReadAll(data)[0].Tasks[0];
 				Assert.Equal(new double[,] { { 1, 2 }, { 2, 1.5 }, { 0, 0 } }, task.Concepts);
 				Assert.Equal(new double[] { 60, 30, 10 }, task.Responses);
 			});

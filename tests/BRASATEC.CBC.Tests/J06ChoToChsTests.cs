@@ -49,11 +49,7 @@ namespace BRASATEC.Tests
 				data.SetFileType(CBCDataFileTypes.LegacyCho);
 				data.SetDataFile(strChs);
 				Assert.Equal(ChoiceTaskResponseType.PerConcept, data.GetResponseType());
-				data.OpenDataFile();
-				CBCRespondent resp;
-				while (data.ReadNextRespondent(out resp))
-					lstResp.Add(resp);
-				data.CloseDataFile();
+				lstResp.AddRange(TestSupport.ReadAll(data));
 			});
 
 			Assert.Equal(2, lstResp.Count);

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BRASATEC.Application;
+using BRASATEC.Data.CBC;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -68,6 +70,26 @@ namespace BRASATEC.Tests
 				throw new Exception("Driving the dialog failed: " + exError.Message, exError);
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// Opens the study's data, reads every respondent and closes it again.
+		/// </summary>
+		public static List<CBCRespondent> ReadAll(CBCData data)
+		{
+			List<CBCRespondent> lstResp = new List<CBCRespondent>();
+			data.OpenDataFile();
+			try
+			{
+				CBCRespondent resp;
+				while (data.ReadNextRespondent(out resp))
+					lstResp.Add(resp);
+			}
+			finally
+			{
+				data.CloseDataFile();
+			}
+			return lstResp;
 		}
 
 		public static T Find<T>(Control root, string strName) where T : Control
