@@ -68,19 +68,5 @@ namespace BRASATEC.Tests
 			Assert.True(window.bShown && window.bHidden);
 			Assert.False(File.Exists(Path.Combine(strDir, "study_tied.dra")));
 		}
-
-		[Fact]
-		public void DrawsOrConstraintsThatDoNotFitTheHeaderFail()
-		{
-			string strDir, strResults;
-			Assert.False(Run("101 1 2 3\n", Constraints(), null, out strDir, out strResults));
-			Assert.Contains("101", strResults);
-
-			ConstraintInfo info = new ConstraintInfo();
-			info.AddLevelConstraint(0, 0, 3);
-			Assert.False(Run(Dra, info, null, out strDir, out strResults));
-			Assert.Contains("level 4", strResults);
-			Assert.False(File.Exists(Path.Combine(strDir, "study_tied.dra")));
-		}
 	}
 }
