@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Globalization;
 using BRASATEC.Data.IO;
+
 namespace BRASATEC.Data.CBC
 {
 	/// <summary>
