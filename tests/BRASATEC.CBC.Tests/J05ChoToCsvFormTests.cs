@@ -13,7 +13,7 @@ namespace BRASATEC.Tests
 	public class J05ChoToCsvFormTests
 	{
 		// 101: 2 extra values, 3 attributes, 2 tasks of 3 concepts, none concept present.
-		private const string Cho = "101 2 3 2 1\n5 1\n3\n1 2 1\n2 1 2\n3 3 1\n2 12\n3\n2 2 2\n1 3 3\n3 1 2\n4 9\n";
+		internal const string Cho = "101 2 3 2 1\n5 1\n3\n1 2 1\n2 1 2\n3 3 1\n2 12\n3\n2 2 2\n1 3 3\n3 1 2\n4 9\n";
 
 		private static List<string> Run(string strCho, string strTyped)
 		{

@@ -12,16 +12,13 @@ namespace BRASATEC.Tests
 	/// </summary>
 	public class J06ChoToChsFormTests
 	{
-		// 101: 2 extra values, 3 attributes, 2 tasks of 3 concepts, none concept present.
-		private const string Cho = "101 2 3 2 1\n5 1\n3\n1 2 1\n2 1 2\n3 3 1\n2 12\n3\n2 2 2\n1 3 3\n3 1 2\n4 9\n";
-
 		[Fact]
 		public void BeginNeedsBothFilesAndWritesTheChsFileBesideTheChoFile()
 		{
 			TestSupport.RunSta(() =>
 			{
 				string strDir = TestSupport.TempDir();
-				string strCho = TestSupport.WriteFile(strDir, "study.cho", Cho);
+				string strCho = TestSupport.WriteFile(strDir, "study.cho", J05ChoToCsvFormTests.Cho);
 				string strPoints = TestSupport.WriteFile(strDir, "points.csv", "101,10,20,30,40,0,50,25,25\n");
 				string strChs = Path.ChangeExtension(strCho, ".chs");
 				List<string> astrReports = new List<string>();
@@ -60,7 +57,7 @@ namespace BRASATEC.Tests
 					form.ReportToUser += s => astrReports.Add(s);
 					TestSupport.ShowModalAndDrive(form, f =>
 					{
-						TestSupport.Find<Control>(form, "browserCho").Controls["txtFileName"].Text = TestSupport.WriteFile(strDir, "study.cho", Cho);
+						TestSupport.Find<Control>(form, "browserCho").Controls["txtFileName"].Text = TestSupport.WriteFile(strDir, "study.cho", J05ChoToCsvFormTests.Cho);
 						TestSupport.Find<Control>(form, "browserResponse").Controls["txtFileName"].Text = TestSupport.WriteFile(strDir, "points.csv", "999,1,2,3,4,5,6,7,8\n");
 						TestSupport.Field<ToolStripStatusLabel>(form, "toolStripLabelBegin").PerformClick();
 					});

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 using BRASATEC.Data.CBC;
 using BRASATEC.Forms.Controls;
@@ -14,16 +13,6 @@ namespace BRASATEC.Tests
 	/// </summary>
 	public class J12DataFileViewTests
 	{
-		private static void Show(CBCDataFileView view, Action drive)
-		{
-			using (Form form = new Form())
-			{
-				form.ClientSize = new Size(620, 300);
-				form.Controls.Add(view);
-				TestSupport.ShowModalAndDrive(form, f => { drive(); f.Close(); });
-			}
-		}
-
 		private static T Get<T>(CBCDataFileView view, string strName) where T : Control
 		{
 			return TestSupport.Find<T>(view, strName);
@@ -47,7 +36,7 @@ namespace BRASATEC.Tests
 				List<int> aiChanges = new List<int>();
 				view.HeightChanged += (s, i) => aiChanges.Add(i);
 				view.DataInfo = data;
-				Show(view, () =>
+				TestSupport.ShowInForm(view, 300, () =>
 				{
 					Assert.Equal(CBCDataFileTypes.LegacyCho, data.GetFileType());
 					Assert.False(Get<Control>(view, "browserResponseFile").Visible);
@@ -112,7 +101,7 @@ namespace BRASATEC.Tests
 				view.EditResponseFile += s => astrEvents.Add("response " + s);
 				view.DataFileChanged += (t, d, r) => astrEvents.Add("changed " + t + " " + d);
 				view.DataInfo = data;
-				Show(view, () =>
+				TestSupport.ShowInForm(view, 300, () =>
 				{
 					ToolStripMenuItem menuEdit = TestSupport.Field<ToolStripMenuItem>(view, "menuDataEdit");
 					ToolStripMenuItem menuSummary = TestSupport.Field<ToolStripMenuItem>(view, "menuDataSummary");
@@ -150,7 +139,7 @@ namespace BRASATEC.Tests
 				List<int> aiChanges = new List<int>();
 				view.DataInfo = data;
 				view.HeightChanged += (s, i) => aiChanges.Add(i);
-				Show(view, () =>
+				TestSupport.ShowInForm(view, 300, () =>
 				{
 					// Binding shows the study's stored settings.
 					Assert.True(Get<RadioButton>(view, "rdDualCSV").Checked);

@@ -14,16 +14,6 @@ namespace BRASATEC.Tests
 	/// </summary>
 	public class J13FileViewTests
 	{
-		private static void Show(Control view, Action drive)
-		{
-			using (Form form = new Form())
-			{
-				form.ClientSize = new Size(620, 260);
-				form.Controls.Add(view);
-				TestSupport.ShowModalAndDrive(form, f => { drive(); f.Close(); });
-			}
-		}
-
 		[Fact]
 		public void LegacyChoFileViewTakesAChoFileAndKeepsRequiredFilesTicked()
 		{
@@ -41,7 +31,7 @@ namespace BRASATEC.Tests
 					new LegacyChoAdditionalImportFileInfo("study.txt", false, true),
 					new LegacyChoAdditionalImportFileInfo("notes.txt", false, false),
 				};
-				Show(view, () =>
+				TestSupport.ShowInForm(view, 260, () =>
 				{
 					TextBox txt = TestSupport.Find<TextBox>(view, "txtFileName");
 					ToolTip tip = TestSupport.Field<ToolTip>(TestSupport.Find<Control>(view, "browserDataFile"), "toolTip");
@@ -80,7 +70,7 @@ namespace BRASATEC.Tests
 			{
 				string strCsv = TestSupport.WriteFile(TestSupport.TempDir(), "data.csv", "");
 				SingleCSVFileView view = new SingleCSVFileView();
-				Show(view, () =>
+				TestSupport.ShowInForm(view, 260, () =>
 				{
 					TestSupport.Find<TextBox>(view, "txtFileName").Text = strCsv;
 					Assert.True(view.IsValidDataFile);
@@ -108,7 +98,7 @@ namespace BRASATEC.Tests
 				DualCSVFileView view = new DualCSVFileView();
 				int iChanges = 0;
 				view.FileNameChanged += s => iChanges++;
-				Show(view, () =>
+				TestSupport.ShowInForm(view, 260, () =>
 				{
 					TestSupport.Find<Control>(view, "browserDesignFile").Controls["txtFileName"].Text = strDesign;
 					TestSupport.Find<Control>(view, "browserResponseFile").Controls["txtFileName"].Text = strResponse;

@@ -92,6 +92,20 @@ namespace BRASATEC.Tests
 			return lstResp;
 		}
 
+		/// <summary>
+		/// Hosts a view in a form of the given client height, shows it modally and runs drive once
+		/// it is shown; the form is closed afterwards.
+		/// </summary>
+		public static void ShowInForm(Control view, int iHeight, Action drive)
+		{
+			using (Form form = new Form())
+			{
+				form.ClientSize = new System.Drawing.Size(620, iHeight);
+				form.Controls.Add(view);
+				ShowModalAndDrive(form, f => { drive(); f.Close(); });
+			}
+		}
+
 		public static T Find<T>(Control root, string strName) where T : Control
 		{
 			Control[] aoFound = root.Controls.Find(strName, true);
