@@ -118,6 +118,9 @@ namespace BRASATEC.Tests
 						Assert.Equal(new[] { "Brand" }, TestSupport.Find<ComboBox>(w, "cbLevelAtt").Items.Cast<string>());
 						Assert.Equal(new[] { "Price", "Size" }, TestSupport.Find<ComboBox>(w, "cbZeroAtt").Items.Cast<string>());
 						Assert.Equal(new[] { "Price", "Size" }, TestSupport.Find<ComboBox>(w, "cbSecondLinear").Items.Cast<string>());
+						// each label shows its whole text
+						foreach (Label lbl in w.Controls.OfType<Label>())
+							Assert.True(lbl.Width >= lbl.PreferredWidth && lbl.Height >= lbl.PreferredHeight, lbl.Name);
 						Button btAdd = TestSupport.Find<Button>(w, "btAdd");
 						Choose(w, "cbLevelAtt", 0);
 						Choose(w, "cbPreferred", 2);
@@ -184,6 +187,24 @@ namespace BRASATEC.Tests
 					// a level row on Brand and a negative linear row on Price (1-based)
 					grid[0, 0].Value = 1; grid[1, 0].Value = 2; grid[2, 0].Value = 3;
 					grid[0, 1].Value = 2; grid[1, 1].Value = -1;
+					Assert.True(btSave.Enabled);
+
+					// a lone minus and a cleared cell hold no number, so each is marked as empty
+					Action<int, int, string> edit = (iCol, iRow, strText) =>
+					{
+						grid.CurrentCell = grid[iCol, iRow];
+						grid.BeginEdit(true);
+						grid.EditingControl.Text = strText;
+						grid.EndEdit();
+					};
+					edit(1, 1, "-");
+					Assert.Equal(crError, grid[1, 1].Style.BackColor);
+					Assert.False(btSave.Enabled);
+					edit(1, 1, "-1");
+					edit(2, 0, "");
+					Assert.Equal(crError, grid[2, 0].Style.BackColor);
+					Assert.False(btSave.Enabled);
+					edit(2, 0, "3");
 					Assert.True(btSave.Enabled);
 
 					// Brand has 3 levels

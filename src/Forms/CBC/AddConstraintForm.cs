@@ -141,6 +141,7 @@ namespace BRASATEC.Forms.CBC
 			// 
 			// lblLevelAtt
 			// 
+			this.lblLevelAtt.AutoSize = true;
 			this.lblLevelAtt.Location = new System.Drawing.Point(30, 38);
 			this.lblLevelAtt.Name = "lblLevelAtt";
 			this.lblLevelAtt.Size = new System.Drawing.Size(104, 13);
@@ -157,6 +158,7 @@ namespace BRASATEC.Forms.CBC
 			// 
 			// lblPreferred
 			// 
+			this.lblPreferred.AutoSize = true;
 			this.lblPreferred.Location = new System.Drawing.Point(30, 65);
 			this.lblPreferred.Name = "lblPreferred";
 			this.lblPreferred.Size = new System.Drawing.Size(104, 13);
@@ -173,6 +175,7 @@ namespace BRASATEC.Forms.CBC
 			// 
 			// lblOther
 			// 
+			this.lblOther.AutoSize = true;
 			this.lblOther.Location = new System.Drawing.Point(30, 92);
 			this.lblOther.Name = "lblOther";
 			this.lblOther.Size = new System.Drawing.Size(104, 13);
@@ -198,6 +201,7 @@ namespace BRASATEC.Forms.CBC
 			// 
 			// lblZeroAtt
 			// 
+			this.lblZeroAtt.AutoSize = true;
 			this.lblZeroAtt.Location = new System.Drawing.Point(30, 148);
 			this.lblZeroAtt.Name = "lblZeroAtt";
 			this.lblZeroAtt.Size = new System.Drawing.Size(104, 13);
@@ -214,6 +218,7 @@ namespace BRASATEC.Forms.CBC
 			// 
 			// lblZeroSign
 			// 
+			this.lblZeroSign.AutoSize = true;
 			this.lblZeroSign.Location = new System.Drawing.Point(30, 175);
 			this.lblZeroSign.Name = "lblZeroSign";
 			this.lblZeroSign.Size = new System.Drawing.Size(104, 13);
@@ -242,6 +247,7 @@ namespace BRASATEC.Forms.CBC
 			// 
 			// lblFirstLinear
 			// 
+			this.lblFirstLinear.AutoSize = true;
 			this.lblFirstLinear.Location = new System.Drawing.Point(30, 231);
 			this.lblFirstLinear.Name = "lblFirstLinear";
 			this.lblFirstLinear.Size = new System.Drawing.Size(104, 13);
@@ -258,6 +264,7 @@ namespace BRASATEC.Forms.CBC
 			// 
 			// lblSecondLinear
 			// 
+			this.lblSecondLinear.AutoSize = true;
 			this.lblSecondLinear.Location = new System.Drawing.Point(30, 258);
 			this.lblSecondLinear.Name = "lblSecondLinear";
 			this.lblSecondLinear.Size = new System.Drawing.Size(104, 13);

@@ -1,4 +1,7 @@
+using System;
+using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace BRASATEC.Forms.Controls
@@ -32,7 +35,7 @@ namespace BRASATEC.Forms.Controls
 
 	/// <summary>
 	/// The cell of a DataGridViewNumericTextBoxColumn: it filters the keys typed into its editing
-	/// box by the rules of its column.
+	/// box by the rules of its column, and commits text that holds no number as an empty cell.
 	/// </summary>
 	public class DataGridViewNumericTextBoxCell : DataGridViewTextBoxCell
 	{
@@ -47,6 +50,16 @@ namespace BRASATEC.Forms.Controls
 				txtEdit.KeyPress -= EditingControl_KeyPress;
 				txtEdit.KeyPress += EditingControl_KeyPress;
 			}
+		}
+
+		public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+		{
+			// Blank text, a lone sign or a lone separator holds no digit, and is committed as
+			// DBNull, which the grids read as an empty cell.
+			string strText = formattedValue as string;
+			if (strText != null && !strText.Any(char.IsDigit))
+				return DBNull.Value;
+			return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
 		}
 
 		private static void EditingControl_KeyPress(object sender, KeyPressEventArgs e)
