@@ -58,25 +58,32 @@ namespace BRASATEC.Tests
 		}
 
 		[Fact]
-		public void AFailedRunKeepsTheDialogOpenAndUntickingTheConstraintsSkipsThem()
+		public void AFailedRunReportsWhyAndKeepsTheDialogOpenAndUntickingTheConstraintsSkipsThem()
 		{
 			ConstraintInfo constraints = new ConstraintInfo();
-			constraints.AddLevelConstraint(4, 0, 1);
+			constraints.AddLevelConstraint(0, 0, 1);
 			string strDir;
 			List<string> astrReports = Run(constraints, out strDir, (form, begin) =>
 			{
+				// The draws file holds two utilities where the .hbu gives three.
+				string strDra = TestSupport.Find<Control>(form, "browserDra").Controls["txtFileName"].Text;
+				string strDraws = File.ReadAllText(strDra);
+				File.WriteAllText(strDra, "1 -1 2\n");
 				begin.PerformClick();
 				Assert.True(form.Visible);
 				Control browserHbu = TestSupport.Find<Control>(form, "browserHbu");
 				CheckBox ckUse = TestSupport.Find<CheckBox>(form, "ckUseConstraints");
 				Assert.True(browserHbu.Enabled && ckUse.Enabled);
+				Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(strDra), "study_tied.dra")));
 
+				File.WriteAllText(strDra, strDraws);
 				ckUse.Checked = false;
 				begin.PerformClick();
 			});
 
-			Assert.Single(astrReports);
-			Assert.EndsWith("2 draws read, 0 values tied.", astrReports[0]);
+			Assert.Equal(2, astrReports.Count);
+			Assert.Contains("holds 2 utilities where the utility file gives 3", astrReports[0]);
+			Assert.EndsWith("2 draws read, 0 values tied.", astrReports[1]);
 			Assert.Equal("1 -1 2 0", File.ReadAllLines(Path.Combine(strDir, "study_tied.dra"))[0]);
 		}
 	}

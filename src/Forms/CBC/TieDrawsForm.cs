@@ -4,8 +4,8 @@
  * itself as the progress window. The Begin link is enabled only while both browsers hold valid
  * names, and choosing the part-worths file proposes a matching draws path if none is set. The
  * IProgressWindow members show and move the status-strip bar and let the running work poll the
- * flag that the Cancel link sets. On success the result text goes to ReportToUser and the form
- * closes; on failure the inputs are unlocked and the form stays open.
+ * flag that the Cancel link sets. The result text goes to ReportToUser; on success the form
+ * closes, and on failure the inputs are unlocked and the form stays open.
  */
 using System;
 using System.IO;
@@ -272,8 +272,8 @@ namespace BRASATEC.Forms.CBC
 
         private void toolStripLabelBegin_Click(object sender, EventArgs e)
         {
-            // strData receives the result text from DoTieDraws by ref and is reported only on
-            // success.
+            // strData receives the result text from DoTieDraws by ref, or the reason on failure,
+            // and is reported either way.
             string strHbu = browserHbu.FileName;
             string strDra = browserDra.FileName;
             string strData = String.Empty;
@@ -294,6 +294,8 @@ namespace BRASATEC.Forms.CBC
                 browserHbu.Enabled = true;
                 browserDra.Enabled = true;
                 ckUseConstraints.Enabled = true;
+                if (ReportToUser != null)
+                    ReportToUser(strData);
                 return;
             }
 
