@@ -58,18 +58,24 @@ namespace BRASATEC.Tests
 					Assert.Equal(strDesign, data.GetDataFile());
 					Assert.Equal(strResponse, data.GetRespondentFile());
 
-					// Chip allocation reaches the study and disables the dual-response none box.
+					// Chip allocation reaches the study and clears and disables the dual-response none
+					// box, which another design file leaves disabled; the points then read.
 					CheckBox ck = Get<CheckBox>(view, "ckDualResponseNone");
+					ck.Checked = true;
+					Assert.Equal(ChoiceTaskNoneOption.DualResponse, data.GetNoneOption());
 					Get<RadioButton>(view, "rdConstantSum").PerformClick();
 					Assert.Equal(ChoiceTaskResponseType.PerConcept, data.GetResponseType());
+					Assert.False(ck.Enabled || ck.Checked);
+					Type(view, "browserResponseFile", TestSupport.WriteFile(strDir, "points.csv", "1,1,30,70\n"));
+					Assert.Equal(ChoiceTaskNoneOption.NotPresent, data.GetNoneOption());
+					Assert.Equal(new double[] { 30, 70 }, TestSupport.ReadAll(data)[0].Tasks[0].Responses);
+					Type(view, "browserDataFile", TestSupport.WriteFile(strDir, "design2.csv", "1,1,1,2,1\n1,1,2,1,2\n"));
 					Assert.False(ck.Enabled);
+					Assert.Equal(ChoiceTaskNoneOption.NotPresent, data.GetNoneOption());
+					Assert.Equal(new double[] { 30, 70 }, TestSupport.ReadAll(data)[0].Tasks[0].Responses);
 					Get<RadioButton>(view, "rdChoice").PerformClick();
 					Assert.Equal(ChoiceTaskResponseType.PerTask, data.GetResponseType());
 					Assert.True(ck.Enabled);
-					ck.Checked = true;
-					Assert.Equal(ChoiceTaskNoneOption.DualResponse, data.GetNoneOption());
-					ck.Checked = false;
-					Assert.Equal(ChoiceTaskNoneOption.NotPresent, data.GetNoneOption());
 
 					Get<RadioButton>(view, "rdSingleCSV").PerformClick();
 					Assert.Equal(CBCDataFileTypes.SingleCSV, data.GetFileType());

@@ -210,8 +210,9 @@ namespace BRASATEC.Forms.Controls.CBC
 				menuDataExtract.Enabled = browserDataFile.IsValid;
 			}
 
+			// Under chip allocation the box stays disabled.
 			if (rdDualCSV.Checked)
-				ckDualResponseNone.Enabled = (IDataInfo.GetNoneOption() != ChoiceTaskNoneOption.Present);
+				ckDualResponseNone.Enabled = rdChoice.Checked && (IDataInfo.GetNoneOption() != ChoiceTaskNoneOption.Present);
 		}
 
 		private void rdNoNone_CheckedChanged(object sender, EventArgs e)
@@ -239,7 +240,9 @@ namespace BRASATEC.Forms.Controls.CBC
 		private void rdConstantSum_CheckedChanged(object sender, EventArgs e)
 		{
 			IDataInfo.SetResponseType(ChoiceTaskResponseType.PerConcept);
+			// Clearing the tick writes NotPresent to the study through its handler.
 			ckDualResponseNone.Enabled = false;
+			ckDualResponseNone.Checked = false;
 		}
 
 		private void ckDualResponseNone_CheckedChanged(object sender, EventArgs e)
