@@ -46,6 +46,24 @@ namespace BRASATEC.Tests
 			Assert.Equal(1, lstResp[1].NumTasks);
 			Assert.Equal(new double[] { 30, 70 }, lstResp[1].Tasks[0].Responses);
 			Assert.Equal(ChoiceTaskNoneOption.NotPresent, lstResp[1].NoneOption);
+
+			// The locale handed in, not the thread's culture, reads the numbers.
+			string strGerman = TestSupport.WriteFile(TestSupport.TempDir(), "de.csv", "1;1;1;1;2,5;60\n");
+			CultureInfo cultureWas = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			try
+			{
+				using (CSVChoiceFile file = CSVChoiceFile.OpenFile(strGerman, ChoiceTaskNoneOption.NotPresent, new CultureInfo("de-DE")))
+				{
+					CBCRespondent resp;
+					Assert.True(file.ReadNextRespondent(out resp));
+					Assert.Equal(new double[,] { { 1, 2.5 } }, resp.Tasks[0].Concepts);
+				}
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = cultureWas;
+			}
 		}
 
 		[Fact]

@@ -50,6 +50,11 @@ namespace BRASATEC.Tests
 			Assert.Equal(new double[] { 0, 0, 1 }, task.Responses);
 			Assert.Equal(new double[] { 0, 1, 0 }, lstResp[1].Tasks[2].Responses);
 			Assert.Equal(ChoiceTaskNoneOption.NotPresent, task.NoneOption);
+
+			// Closing and then disposing closes the response file once.
+			using (DualCSVChoiceFile file = DualCSVChoiceFile.OpenFile(data.DataFile, data.GetRespondentFile(), ChoiceTaskResponseType.PerTask,
+				ChoiceTaskNoneOption.NotPresent, TestSupport.Settings.CurrentCulture))
+				file.Close();
 		}
 
 		[Fact]

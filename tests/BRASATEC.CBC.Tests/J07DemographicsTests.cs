@@ -14,15 +14,20 @@ namespace BRASATEC.Tests
 		public void HeaderThenOneRowPerRespondent()
 		{
 			string strDir = TestSupport.TempDir();
-			string strCho = TestSupport.WriteFile(strDir, "study.cho", J03ChoReadTests.Cho);
+			string strCho = TestSupport.WriteFile(strDir, "study.cho", J03ChoReadTests.Cho.Replace("\n5 1\n", "\n5.5 1\n"));
 			string strCsv = Path.Combine(strDir, "demo.csv");
 			string strResults = string.Empty;
 			bool bResult = false;
 
-			TestSupport.RunSta(() => bResult = ChoDemographicExtractor.Extract(strCho, strCsv, CultureInfo.InvariantCulture, null, ref strResults));
+			// The chosen culture, not the thread's comma-decimal one, formats the values.
+			TestSupport.RunSta(() =>
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				bResult = ChoDemographicExtractor.Extract(strCho, strCsv, CultureInfo.InvariantCulture, null, ref strResults);
+			});
 
 			Assert.True(bResult, strResults);
-			Assert.Equal(new[] { "RespondentNumber,Variable1,Variable2", "101,5,1", "102,7,0" }, File.ReadAllLines(strCsv));
+			Assert.Equal(new[] { "RespondentNumber,Variable1,Variable2", "101,5.5,1", "102,7,0" }, File.ReadAllLines(strCsv));
 		}
 
 		[Fact]

@@ -19,13 +19,13 @@ namespace BRASATEC.Tests
 		// Respondent 1 rates two concepts (sums 1.5 and -1.5) at 80 and 20; respondent 2 has none.
 		private const string Cal = "1 2 2\n1 1 80\n2 2 20\n2 0 2\n";
 
-		private static bool Calibrate(string strCal, bool bDefaults, out string strOut, out string strResults)
+		private static bool Calibrate(string strCal, bool bDefaults, out string strOut, out string strResults, string strHbu = Hbu)
 		{
 			string strDir = TestSupport.TempDir();
 			strOut = Path.Combine(strDir, "out.hbu");
 			strResults = string.Empty;
 			return new CBCUtilityCalibrate().Calibrate(TestSupport.WriteFile(strDir, "study.cal", strCal),
-				TestSupport.WriteFile(strDir, "study.hbu", Hbu), strOut, 0, 100, bDefaults, null, ref strResults);
+				TestSupport.WriteFile(strDir, "study.hbu", strHbu), strOut, 0, 100, bDefaults, null, ref strResults);
 		}
 
 		private static double[] Values(string strLine)
@@ -62,6 +62,29 @@ namespace BRASATEC.Tests
 			dMult = 0.4 * Math.Log(19);
 			double dShift = -0.1 * Math.Log(19);
 			AssertUtilities(new[] { 2 * dMult + dShift, -2 * dMult + dShift, dMult + dShift, dShift }, adLine);
+		}
+
+		[Fact]
+		public void OffsetGoesToMainEffectsAndALinearLevelScalesItsCoefficient()
+		{
+			// Concepts (1,1) at 80 and (2,2) at 50: logits ln 4 and 0.
+			const string strCal = "1 2 2\n1 1 80\n2 2 50\n";
+			string strOut, strResults;
+
+			// An interaction pair and a none: sums 1.7 and -1.7, mult ln 4 / 3.4, and the offset
+			// ln 4 / 2 is shared by the four main effects alone.
+			Assert.True(Calibrate(strCal, false, out strOut, out strResults,
+				"2 1 1 1\n2 2\n0 0\n1 0 1\n0\n1 0 0 0 0 9 1 -1 0.5 -0.5 0.2 0 0 -0.2 0.3\n"), strResults);
+			double dMult = Math.Log(4) / 3.4;
+			double dShift = Math.Log(4) / 4;
+			AssertUtilities(new[] { dMult + dShift, -dMult + dShift, 0.5 * dMult + dShift, -0.5 * dMult + dShift,
+				0.2 * dMult, 0, 0, -0.2 * dMult, 0.3 * dMult }, Values(File.ReadAllLines(strOut)[5]));
+
+			// A linear second attribute: level 2 counts its coefficient 0.5 twice, so sums 1.5 and 0.
+			Assert.True(Calibrate(strCal, false, out strOut, out strResults,
+				"2 0 1 1\n2 3\n0 1\n0\n0\n1 0 0 0 0 3 1 -1 0.5\n"), strResults);
+			dMult = Math.Log(4) / 1.5;
+			AssertUtilities(new[] { dMult, -dMult, 0.5 * dMult }, Values(File.ReadAllLines(strOut)[5]));
 		}
 
 		[Fact]

@@ -45,6 +45,7 @@ namespace BRASATEC.Data.CBC
 
 		int iNumAttributes;
 		int[] aiNumLevels;
+		int[] aiFileLevels;
 		ENUM_LEGACY_FILE_ATT_CODING[] aenumAttCodings;
 		int[] aiInteractions;
 		string[] astrLabels;
@@ -60,6 +61,7 @@ namespace BRASATEC.Data.CBC
 			strResults += String.Format("\nOutput file:   {0}", strOutput);
 	
 			bool bSuccess = true;
+			IUtilityFile outFile = null;
 
 			try
 			{	
@@ -84,15 +86,17 @@ namespace BRASATEC.Data.CBC
 					throw new Exception("There is no calibration concept information in the data file.");
 
 				//create a new utility file for output
-				IUtilityFile outFile = new CoUtilityFileClass();
+				outFile = new CoUtilityFileClass();
 				outFile.CreateNew(strOutput, ENUM_LEGACY_FILE_ENCODING.ENUM_LEGACY_FILE_ENCODING_ASCII, ENUM_LEGACY_FILE_LINEFEED.ENUM_LEGACY_FILE_LINEFEED_CRLF);
 
 				IUtilCalibrate utilCal = new UtilCalibrateClass();
 			
 				//write header
-				outFile.WriteHeader(iNumAttributes, ref aiNumLevels, ref aenumAttCodings, ref aiInteractions, ref astrLabels, bNoneOption, iMinGroups, iMaxGroups);
+				outFile.WriteHeader(iNumAttributes, ref aiFileLevels, ref aenumAttCodings, ref aiInteractions, ref astrLabels, bNoneOption, iMinGroups, iMaxGroups);
 
 				//now, calibrate
+				int iNumMainEffects = 0;
+				foreach (int iLevels in aiNumLevels) iNumMainEffects += iLevels;
 
 				foreach (RespondentInfo info in dicRespondents.Values)
 				{
@@ -132,14 +136,14 @@ namespace BRASATEC.Data.CBC
 						strResults += String.Format("\nNo calibration data is available for respondent {0}.", info.RespNum);
 					}
 					// Each utility is multiplied by dMult, and the offset is spread over the
-					// attributes so that a sum over one level per attribute shifts by the whole
-					// offset. With no calibration, dMult 1 and offset 0 leave the utilities as
-					// they were.
+					// attributes' main effects (not interactions or none) so that a sum over one
+					// level per attribute shifts by the whole offset. With no calibration, dMult 1
+					// and offset 0 leave the utilities as they were.
 					double[] adFinalUtilities = new double[info.Utilities.Length];		
 					for (int i=0; i<info.Utilities.Length; i++)
 					{
 						adFinalUtilities[i] = info.Utilities[i] * dMult;
-						adFinalUtilities[i] += dOffset/iNumAttributes;
+						if (i < iNumMainEffects) adFinalUtilities[i] += dOffset/iNumAttributes;
 					}
 					double[] adMergedVariables = info.MergedVariables;
 					outFile.AddRespondent(info.RespNum, bCalibrated, dRsq, info.InterviewDuration, ref adMergedVariables, ref adFinalUtilities);
@@ -153,6 +157,7 @@ namespace BRASATEC.Data.CBC
 			{
 				strResults = ex.Message;
 				bSuccess = false;
+				if (outFile != null) outFile.Close();
 			}
 			finally
 			{
@@ -184,7 +189,11 @@ namespace BRASATEC.Data.CBC
 			int idx = 0;
 			for (int i = 0; i < iNumAttributes; i++)
 			{
-				dSum += adUtilities[idx + aiLevels[i] - 1];
+				// A linear attribute's one utility is its coefficient, scaled by the level.
+				if (aenumAttCodings[i] == ENUM_LEGACY_FILE_ATT_CODING.ENUM_LEGACY_FILE_ATT_CODING_PUNIT || aenumAttCodings[i] == ENUM_LEGACY_FILE_ATT_CODING.ENUM_LEGACY_FILE_ATT_CODING_PWUNIT)
+					dSum += adUtilities[idx] * aiLevels[i];
+				else
+					dSum += adUtilities[idx + aiLevels[i] - 1];
 				idx += aiNumLevels[i];
 			}
 			if (aiInteractions.Length > 0)
@@ -218,9 +227,10 @@ namespace BRASATEC.Data.CBC
 			try
 			{
 				fileIn.ReadHeader(ref iNumAttributes, ref aiNumLevels, ref aenumAttCodings, ref aiInteractions, ref astrLabels, ref bNoneOption, ref iMinGroups, ref iMaxGroups);
+				aiFileLevels = (int[])aiNumLevels.Clone();
 
 				// Linear-coded attributes take up one utility slot, so their level count is forced
-				// to 1 to keep the offsets right.
+				// to 1 to keep the offsets right; the output header keeps the file's counts.
 				for (int nAtt = 0; nAtt < iNumAttributes; nAtt++)
 					if (aenumAttCodings[nAtt] == ENUM_LEGACY_FILE_ATT_CODING.ENUM_LEGACY_FILE_ATT_CODING_PUNIT || aenumAttCodings[nAtt] == ENUM_LEGACY_FILE_ATT_CODING.ENUM_LEGACY_FILE_ATT_CODING_PWUNIT)
 						aiNumLevels[nAtt] = 1;

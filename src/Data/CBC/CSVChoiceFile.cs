@@ -43,6 +43,7 @@ namespace BRASATEC.Data.CBC
         private CSVFile filData;
         private string[] astrLastLine;
         private ChoiceTaskNoneOption enumNoneType;
+        private CultureInfo locale;
 
         #region Construction and Opening
         protected CSVChoiceFile() { }
@@ -52,11 +53,12 @@ namespace BRASATEC.Data.CBC
             CSVChoiceFile filData = new CSVChoiceFile();
             filData.strFileName = strFileName;
             filData.filData = CSVFile.Open(strFileName, locale);
+            filData.locale = locale;
             filData.enumNoneType = enumNoneType;
-            // The reader is fully opened before this check, so the exception leaves an open file
-            // that the caller cannot close.
+            // The reader is fully opened before this check, so it is closed before the exception.
             if (enumNoneType == ChoiceTaskNoneOption.DualResponse)
             {
+                filData.Close();
                 throw new Exception("Dual none responses cannot be used with per-concept (constant sum) responses.");
             }
             filData.ReadHeader();
@@ -72,6 +74,7 @@ namespace BRASATEC.Data.CBC
             CSVChoiceFile filData = new CSVChoiceFile();
             filData.strFileName = strFileName;
             filData.filData = CSVFile.Open(strFileName, locale);
+            filData.locale = locale;
             filData.ReadHeader();
             return filData;
         }
@@ -106,14 +109,14 @@ namespace BRASATEC.Data.CBC
                 // Pop the last line if there is one
                 if (astrLastLine != null && astrLastLine.Length > 0)
                 {
-                    lstDesign.Add(CSVChoiceFileLine.Create(astrLastLine));
+                    lstDesign.Add(CSVChoiceFileLine.Create(astrLastLine, locale));
                 }
 
                 // Read next line
                 while ((astrLastLine = filData.ReadLine()) != null && astrLastLine.Length > 0)
                 {
                     // Create the next line in the file
-                    CSVChoiceFileLine oNextLine = CSVChoiceFileLine.Create(astrLastLine);
+                    CSVChoiceFileLine oNextLine = CSVChoiceFileLine.Create(astrLastLine, locale);
 
                     // Break if we read another respondent
                     if (lstDesign.Count >= 1 && lstDesign[0].Respondent != oNextLine.Respondent)
@@ -186,6 +189,8 @@ namespace BRASATEC.Data.CBC
             }
             catch
             {
+                // The file is closed, since the caller gets no object to close it through.
+                Close();
                 throw new Exception("There was an error attempting to read the header line.");
             }
         }
@@ -199,7 +204,7 @@ namespace BRASATEC.Data.CBC
             public double[] Attributes;
             public double Response;
 
-            public static CSVChoiceFileLine Create(string[] astrTokens)
+            public static CSVChoiceFileLine Create(string[] astrTokens, CultureInfo locale)
             {
                 // Return null if nothing passed
                 if (astrTokens == null)
@@ -237,11 +242,11 @@ namespace BRASATEC.Data.CBC
                     // differ in attribute count.
                     for (int iAtt = 0; iAtt < astrTokens.Length - 4; iAtt++)
                     {
-                        oLine.Attributes[iAtt] = Convert.ToDouble(astrTokens[iValue++]);
+                        oLine.Attributes[iAtt] = Convert.ToDouble(astrTokens[iValue++], locale);
                     }
 
                     // 4.) Resp
-                    oLine.Response = Convert.ToDouble(astrTokens[iValue++]);
+                    oLine.Response = Convert.ToDouble(astrTokens[iValue++], locale);
                     // Every token must be consumed exactly once; any parse failure here is
                     // replaced by a single generic message.
                     if (iValue != astrTokens.Length)

@@ -66,10 +66,9 @@ namespace BRASATEC.Data.CBC
 						{
 							foreach (double dData in resp.Demographics)
 							{
-								// Values are formatted with the current thread culture, not the
-								// given culture. A comma decimal separator can therefore clash
-								// with a comma list separator.
-								strLine.AppendFormat("{0}{1}", culture.TextInfo.ListSeparator, dData);
+								// Values are formatted with the given culture, whose decimal
+								// separator goes with its list separator.
+								strLine.AppendFormat(culture, "{0}{1}", culture.TextInfo.ListSeparator, dData);
 							}
 						}
 						writer.WriteLine(strLine.ToString());

@@ -51,19 +51,25 @@ namespace BRASATEC.Data.CBC
                 file.enumNoneType = ChoiceTaskNoneOption.Present;
 
             // These checks run after the override above, so the second one only fires for
-            // non-per-concept response types.
+            // non-per-concept response types. Either closes the response file before it throws.
             if (file.enumResponseType == ChoiceTaskResponseType.PerConcept && file.enumNoneType == ChoiceTaskNoneOption.DualResponse)
+            {
+                file.Close();
                 throw new Exception("Dual none responses cannot be used with per-concept (constant sum) responses.");
+            }
             if (file.bDesignNasNoneOption && file.enumNoneType == ChoiceTaskNoneOption.DualResponse)
+            {
+                file.Close();
                 throw new Exception("Dual none responses cannot be used with none concepts in the design.");
+            }
 
             return( file );
         }
         public void Close()
         {
-            // Calling this a second time, or through Dispose after Close, dereferences null and
-            // throws.
-            filResponses.Close();
+            // A second call, or Dispose after Close, finds the response file closed already.
+            if (filResponses != null)
+                filResponses.Close();
             filResponses = null;
         }
         public void SeekToBegin()
@@ -136,10 +142,9 @@ namespace BRASATEC.Data.CBC
 
                         // Responses
                         double[] adResp = new double[iNumConcepts];
-                        // The accepted range is 1..iNumConcepts. A value of 0 passes this check
-                        // but then indexes -1 and throws; fractional values are rounded by
-                        // Convert.ToInt32.
-                        if (adResponses[idx] >= 0.0 && adResponses[idx] <= iNumConcepts)
+                        // The accepted range is 1..iNumConcepts; fractional values inside it are
+                        // rounded by Convert.ToInt32.
+                        if (adResponses[idx] >= 1.0 && adResponses[idx] <= iNumConcepts)
                         {
                             int iChosen = Convert.ToInt32(adResponses[idx]);
                             adResp[iChosen - 1] = 1.0;

@@ -150,6 +150,7 @@ namespace BRASATEC.Data.CBC
 				int iTasks = 0;
 				int iConcepts = 0;
 				int iAttributes = 0;
+				int iRespondentsWithTasks = 0;
 				SeekToBegin();
 				{
 					CBCRespondent resp = new CBCRespondent();
@@ -161,8 +162,12 @@ namespace BRASATEC.Data.CBC
 							iConcepts += tmpTask.NumConcepts;
 						}
 						// Only the first task of each respondent adds to the attribute total,
-						// which makes the summed figure per respondent, not per concept.
-						if (resp.NumTasks > 0) iAttributes += resp.Tasks[0].NumAttributes;
+						// which makes the summed figure per respondent with tasks, not per concept.
+						if (resp.NumTasks > 0)
+						{
+							iAttributes += resp.Tasks[0].NumAttributes;
+							iRespondentsWithTasks++;
+						}
 						iRespondents++;
 
 						if ((progress != null) && progress.CheckForCancel())
@@ -206,10 +211,10 @@ namespace BRASATEC.Data.CBC
 
 					if (iAttributes > 0)
 					{
-						// Divides by respondents because iAttributes has exactly one entry per
-						// respondent that has tasks. For example, 10 respondents with 5 attributes
+						// Divides by respondents with tasks because iAttributes has exactly one
+						// entry per such respondent. For example, 10 of them with 5 attributes
 						// each give 50/10 = 5.
-						double dAvgNumAttributesPerConcept = (double)(iAttributes) / (double)(iRespondents);
+						double dAvgNumAttributesPerConcept = (double)(iAttributes) / (double)(iRespondentsWithTasks);
 						bldrSummary.AppendFormat("\tAverage attributes per concept: {0}", dAvgNumAttributesPerConcept);
 						bldrSummary.AppendLine();
 					}
@@ -348,10 +353,10 @@ namespace BRASATEC.Data.CBC
 				CBCRespondent resp = null;
 				while (choFile.ReadNextRespondent(out resp))
 				{
-					if (0 == iNumAtts)
+					if (0 == iNumAtts && resp.NumTasks > 0)
 					{
-						// The attribute count comes from the first respondent's first task only. A
-						// respondent with no tasks here would throw.
+						// The attribute count comes from the first task of the first respondent
+						// that has tasks.
 						iNumAtts = resp.Tasks[0].NumAttributes;
 						aiNumLevels = new int[iNumAtts];
 						aenumCodings = new ConjointAttributes.AttributeCodingMethod[iNumAtts];
