@@ -55,6 +55,7 @@ namespace BRASATEC.Data.CBC
             // 
             this.btSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.btSave.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btSave.Enabled = false;
             this.btSave.Location = new System.Drawing.Point(223, 291);
             this.btSave.Name = "btSave";
             this.btSave.Size = new System.Drawing.Size(72, 23);

@@ -70,6 +70,7 @@ namespace BRASATEC.Data.CBC
 			{
 				PopulateConstraints();
 			}
+			addConstraint.Dispose();
 		}
 
 		private void menuWizard_Click(object sender, System.EventArgs e)
@@ -89,6 +90,7 @@ namespace BRASATEC.Data.CBC
 			{
 				PopulateConstraints();
 			}
+			addConstraint.Dispose();
 		}
         
 		private void btRemove_Click(object sender, System.EventArgs e)

@@ -375,6 +375,7 @@ namespace BRASATEC.Forms.CBC
 				// refresh the constraint list box
 				this.PopulateConstraints();
 				}
+			ACF.Dispose();
 			}
 
 		/// <summary>
