@@ -50,19 +50,19 @@ namespace BRASATEC.Data.CBC
 
         public static CSVChoiceFile OpenFile(string strFileName, ChoiceTaskNoneOption enumNoneType, CultureInfo locale)
         {
-            CSVChoiceFile filData = new CSVChoiceFile();
-            filData.strFileName = strFileName;
-            filData.filData = CSVFile.Open(strFileName, locale);
-            filData.locale = locale;
-            filData.enumNoneType = enumNoneType;
+            CSVChoiceFile file = new CSVChoiceFile();
+            file.strFileName = strFileName;
+            file.filData = CSVFile.Open(strFileName, locale);
+            file.locale = locale;
+            file.enumNoneType = enumNoneType;
             // The reader is fully opened before this check, so it is closed before the exception.
             if (enumNoneType == ChoiceTaskNoneOption.DualResponse)
             {
-                filData.Close();
+                file.Close();
                 throw new Exception("Dual none responses cannot be used with per-concept (constant sum) responses.");
             }
-            filData.ReadHeader();
-            return filData;
+            file.ReadHeader();
+            return file;
         }
 
         /// <summary>
@@ -71,12 +71,12 @@ namespace BRASATEC.Data.CBC
         /// </summary>
         private static CSVChoiceFile OpenFile(string strFileName, CultureInfo locale)
         {
-            CSVChoiceFile filData = new CSVChoiceFile();
-            filData.strFileName = strFileName;
-            filData.filData = CSVFile.Open(strFileName, locale);
-            filData.locale = locale;
-            filData.ReadHeader();
-            return filData;
+            CSVChoiceFile file = new CSVChoiceFile();
+            file.strFileName = strFileName;
+            file.filData = CSVFile.Open(strFileName, locale);
+            file.locale = locale;
+            file.ReadHeader();
+            return file;
         }
 
         public void Close()

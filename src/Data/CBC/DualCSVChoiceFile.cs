@@ -17,7 +17,7 @@ namespace BRASATEC.Data.CBC
         RespondentFile filResponses;
         ChoiceTaskResponseType enumResponseType = ChoiceTaskResponseType.PerConcept;
         ChoiceTaskNoneOption enumNoneType;
-        bool bDesignNasNoneOption = false;
+        bool bDesignHasNoneOption = false;
 
         protected DualCSVChoiceFile() {}
 
@@ -29,7 +29,7 @@ namespace BRASATEC.Data.CBC
             file.strDesignFile = strDesignFile;
 
             // Does the design file have a none option already?
-            file.bDesignNasNoneOption = DesignHasNoneOption(file.strDesignFile,locale);
+            file.bDesignHasNoneOption = DesignHasNoneOption(file.strDesignFile,locale);
 
             // Open design file
             using (DesignFile dFile = DesignFile.Open(strDesignFile, locale))
@@ -47,7 +47,7 @@ namespace BRASATEC.Data.CBC
 
             // When the design already carries all-zero none concepts and answers are per concept,
             // the caller's none option is overridden to Present.
-            if( file.enumResponseType == ChoiceTaskResponseType.PerConcept && file.bDesignNasNoneOption )
+            if( file.enumResponseType == ChoiceTaskResponseType.PerConcept && file.bDesignHasNoneOption )
                 file.enumNoneType = ChoiceTaskNoneOption.Present;
 
             // These checks run after the override above, so the second one only fires for
@@ -57,7 +57,7 @@ namespace BRASATEC.Data.CBC
                 file.Close();
                 throw new Exception("Dual none responses cannot be used with per-concept (constant sum) responses.");
             }
-            if (file.bDesignNasNoneOption && file.enumNoneType == ChoiceTaskNoneOption.DualResponse)
+            if (file.bDesignHasNoneOption && file.enumNoneType == ChoiceTaskNoneOption.DualResponse)
             {
                 file.Close();
                 throw new Exception("Dual none responses cannot be used with none concepts in the design.");
@@ -128,7 +128,7 @@ namespace BRASATEC.Data.CBC
                         // Build array of concepts for the task
                         int iNumConcepts = dver[i].NumConcepts;
                         // Was the none option constructed?
-                        if ((!this.bDesignNasNoneOption) && (this.enumNoneType == ChoiceTaskNoneOption.Present))
+                        if ((!this.bDesignHasNoneOption) && (this.enumNoneType == ChoiceTaskNoneOption.Present))
                             iNumConcepts++;
                         ChoiceTask task = new ChoiceTask();
                         task.Concepts = new double[iNumConcepts, dver[i].NumAttributes];
@@ -194,7 +194,7 @@ namespace BRASATEC.Data.CBC
                     foreach (ConjointTask task in dver.Tasks)
                         iNumConcepts += task.NumConcepts;
                     // Was the none option constructed?
-                    if ((!this.bDesignNasNoneOption) && (this.enumNoneType == ChoiceTaskNoneOption.Present))
+                    if ((!this.bDesignHasNoneOption) && (this.enumNoneType == ChoiceTaskNoneOption.Present))
                         iNumConcepts += iNumTasks;
                     if (adResponses.Length != iNumConcepts)
                         throw new Exception("The number of responses is not equal to the expected number.");
@@ -206,7 +206,7 @@ namespace BRASATEC.Data.CBC
                         // Build array of concepts for the task
                         int iNumTaskConcepts = dver[i].NumConcepts;
                         // Was the none option constructed?
-                        if ((!this.bDesignNasNoneOption) && (this.enumNoneType == ChoiceTaskNoneOption.Present))
+                        if ((!this.bDesignHasNoneOption) && (this.enumNoneType == ChoiceTaskNoneOption.Present))
                             iNumTaskConcepts++;
                         ChoiceTask task = new ChoiceTask();
                         task.Concepts = new double[iNumTaskConcepts, dver[i].NumAttributes];

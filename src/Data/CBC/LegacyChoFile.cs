@@ -39,14 +39,14 @@ namespace BRASATEC.Data.CBC
 
 		public static LegacyChoFile OpenFile(string strDataFile)
 		{
-			LegacyChoFile obj = new LegacyChoFile();
-			obj.strDataFile = strDataFile;
-			obj.filData = new CoChoiceFileClass();
-			obj.filData.OpenRead(obj.strDataFile);
+			LegacyChoFile choFile = new LegacyChoFile();
+			choFile.strDataFile = strDataFile;
+			choFile.filData = new CoChoiceFileClass();
+			choFile.filData.OpenRead(choFile.strDataFile);
 			// The extension, not the file contents, decides constant-sum mode: ".chs" (any case)
 			// turns it on and everything else turns it off.
-			obj.filData.SetConstantSumData(GetResponseType(obj.strDataFile) == ChoiceTaskResponseType.PerConcept);
-			return obj;
+			choFile.filData.SetConstantSumData(GetResponseType(choFile.strDataFile) == ChoiceTaskResponseType.PerConcept);
+			return choFile;
 		}
 
 		public void Close()
@@ -94,14 +94,14 @@ namespace BRASATEC.Data.CBC
 			for (int iTask = 0; iTask < iTasks; iTask++)
 			{
 				int iCards = 0;
-				double[] dEachCardWidth = null;
+				double[] adLevels = null;
 				double[] dResponses = null;
-				ENUM_LEGACY_DUAL_NONE_RESPONSE enumDualResp = 0;
+				ENUM_LEGACY_DUAL_NONE_RESPONSE enumDualResp = ENUM_LEGACY_DUAL_NONE_RESPONSE.LEGACY_DUAL_NONE_RESPONSE_MISSING;
 				int iColIndex = 0;
 				int iChoiceIndex = 0;
 				// iAttributes is passed by ref and may be overwritten for each task, so the
 				// concept matrix size follows the latest task.
-				filData.GetTask(iTask, ref iCards, ref iAttributes, ref dEachCardWidth, ref dResponses,
+				filData.GetTask(iTask, ref iCards, ref iAttributes, ref adLevels, ref dResponses,
 					ref enumDualResp, ref iColIndex, ref iChoiceIndex);
 
 				ChoiceTask task = new ChoiceTask();
@@ -118,7 +118,7 @@ namespace BRASATEC.Data.CBC
 				{
 					for (int a = 0; a < iAttributes; a++)
 					{
-						task.Concepts[z, a] = dEachCardWidth[iIdx++];
+						task.Concepts[z, a] = adLevels[iIdx++];
 					}
 				}
 				task.Responses = dResponses;

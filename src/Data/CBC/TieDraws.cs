@@ -37,14 +37,14 @@ namespace BRASATEC.Data.CBC
 							}
 							break;
 						case ConstraintType.LinearZero:
-							int iAttributeForLinearConstraint = 0;
-							ConstraintComparator eComparatorForLinearContraint = ConstraintComparator.GreaterThan;
-							IConstraints.GetLinearZeroConstraint(j, ref iAttributeForLinearConstraint, ref eComparatorForLinearContraint);
+							int iAttributeForLinearZeroConstraint = 0;
+							ConstraintComparator eComparatorForLinearZeroConstraint = ConstraintComparator.GreaterThan;
+							IConstraints.GetLinearZeroConstraint(j, ref iAttributeForLinearZeroConstraint, ref eComparatorForLinearZeroConstraint);
 							try
 							{
 								// A linear-zero constraint compares a single attribute's linear
 								// term with zero using the given comparator.
-								ICore.AddLinearZeroConstraint((short)iAttributeForLinearConstraint, eComparatorForLinearContraint);
+								ICore.AddLinearZeroConstraint((short)iAttributeForLinearZeroConstraint, eComparatorForLinearZeroConstraint);
 							}
 							catch (System.Exception e)
 							{
@@ -53,15 +53,15 @@ namespace BRASATEC.Data.CBC
 							}
 							break;
 						case ConstraintType.TwoLinears:
-							int iAttributeForMutualOmissionConstraint1 = 0;
-							int iAttributeForMutualOmissionConstraint2 = 0;
-							ConstraintComparator eComparatorForMutualOmissionConstraint = ConstraintComparator.GreaterThan;
-							IConstraints.GetTwoLinearsConstraint(j, ref iAttributeForMutualOmissionConstraint1, ref eComparatorForMutualOmissionConstraint, ref iAttributeForMutualOmissionConstraint2);
+							int iAttributeForTwoLinearsConstraint1 = 0;
+							int iAttributeForTwoLinearsConstraint2 = 0;
+							ConstraintComparator eComparatorForTwoLinearsConstraint = ConstraintComparator.GreaterThan;
+							IConstraints.GetTwoLinearsConstraint(j, ref iAttributeForTwoLinearsConstraint1, ref eComparatorForTwoLinearsConstraint, ref iAttributeForTwoLinearsConstraint2);
 							try
 							{
 								// A two-linears constraint relates two attributes' linear terms
 								// through the given comparator.
-								ICore.AddTwoLinearsConstraint((short)iAttributeForMutualOmissionConstraint1, eComparatorForMutualOmissionConstraint, (short)iAttributeForMutualOmissionConstraint2);
+								ICore.AddTwoLinearsConstraint((short)iAttributeForTwoLinearsConstraint1, eComparatorForTwoLinearsConstraint, (short)iAttributeForTwoLinearsConstraint2);
 							}
 							catch (System.Exception e)
 							{

@@ -196,7 +196,7 @@ namespace BRASATEC.Forms.CBC
 
         private void toolStripLabelBegin_Click(object sender, EventArgs e)
         {
-            string strError = string.Empty;
+            string strResults = string.Empty;
 
             try
             {
@@ -213,27 +213,27 @@ namespace BRASATEC.Forms.CBC
                 EnableVisualProgress(false);
                 Begin();
 
-                // A false result carries its text in strError; throwing it sends both failure
+                // A false result carries its text in strResults; throwing it sends both failure
                 // paths through the same catch and finally.
-                if (!ChoToCSVConverter.Convert(strCsvFile, strChoFile, this.CurrentCulture, this, ref strError))
+                if (!ChoToCSVConverter.Convert(strCsvFile, strChoFile, this.CurrentCulture, this, ref strResults))
                 {
-                    throw new Exception(strError);
+                    throw new Exception(strResults);
                 }
 
-                // strError also carries the success text, so ReportToUser always receives exactly
+                // strResults also carries the success text, so ReportToUser always receives exactly
                 // one message.
-                strError = string.Format("The file '{0}' has been written successfully.", strCsvFile);
+                strResults = string.Format("The file '{0}' has been written successfully.", strCsvFile);
             }
             catch (Exception ex)
             {
-                strError = string.Format("The following error occurred: {0}", ex.Message);
+                strResults = string.Format("The following error occurred: {0}", ex.Message);
             }
             finally
             {
                 // Runs on every path, so the dialog closes after a single attempt whether the
                 // conversion worked or not.
                 if (ReportToUser != null)
-                    ReportToUser(strError);
+                    ReportToUser(strResults);
 
                 Close();
             }

@@ -272,11 +272,11 @@ namespace BRASATEC.Forms.CBC
 
         private void toolStripLabelBegin_Click(object sender, EventArgs e)
         {
-            // strData receives the result text from DoTieDraws by ref, or the reason on failure,
+            // strResults receives the result text from DoTieDraws by ref, or the reason on failure,
             // and is reported either way.
             string strHbu = browserHbu.FileName;
             string strDra = browserDra.FileName;
-            string strData = String.Empty;
+            string strResults = String.Empty;
 
             // Inputs stay locked during the run so the files and the constraint choice cannot
             // change under the work.
@@ -287,7 +287,7 @@ namespace BRASATEC.Forms.CBC
             // Reset here so a Cancel left over from an earlier run does not stop this one at once.
             bCanceled = false;
 
-            if (!TieDraws.DoTieDraws(strHbu, strDra, ckUseConstraints.Checked, ConstraintInfo, this, ref strData))
+            if (!TieDraws.DoTieDraws(strHbu, strDra, ckUseConstraints.Checked, ConstraintInfo, this, ref strResults))
             {
                 // After a failed run the dialog stays open with its inputs restored so the user
                 // can adjust them and retry.
@@ -295,12 +295,12 @@ namespace BRASATEC.Forms.CBC
                 browserDra.Enabled = true;
                 ckUseConstraints.Enabled = true;
                 if (ReportToUser != null)
-                    ReportToUser(strData);
+                    ReportToUser(strResults);
                 return;
             }
 
             if (ReportToUser != null)
-                ReportToUser(strData);
+                ReportToUser(strResults);
 
             Close();
         }
