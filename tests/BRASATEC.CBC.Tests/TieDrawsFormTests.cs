@@ -8,9 +8,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J10 at the dialog level: TieDrawsForm shown, the part-worths file picked, Begin clicked.
+	/// At the dialog level: TieDrawsForm shown, the part-worths file picked, Begin clicked.
 	/// </summary>
-	public class J10TieDrawsFormTests
+	public class TieDrawsFormTests
 	{
 		// One attribute of three part-worth levels, no none, no labels, one respondent.
 		private const string Hbu = "1 0 1 1\n3\n0\n0\n0\n1 0 0.5 10 0 3 -1 2 0\n";

@@ -10,9 +10,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J13: the import views, each shown in a window and driven through its controls.
+	/// The import views, each shown in a window and driven through its controls.
 	/// </summary>
-	public class J13FileViewTests
+	public class FileViewTests
 	{
 		[Fact]
 		public void LegacyChoFileViewTakesAChoFileAndKeepsRequiredFilesTicked()

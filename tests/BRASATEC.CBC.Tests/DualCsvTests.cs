@@ -7,9 +7,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J2: a design file and a response file read through CBCData with the DualCSV layout.
+	/// A design file and a response file read through CBCData with the DualCSV layout.
 	/// </summary>
-	public class J02DualCsvTests
+	public class DualCsvTests
 	{
 		// Version 1: 2 tasks of 2 concepts; version 2: 3 tasks of 3 concepts.
 		private const string DesignTwoVersions =

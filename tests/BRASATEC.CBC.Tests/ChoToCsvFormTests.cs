@@ -8,9 +8,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J5 at the dialog level: ChoToCSVConverterForm shown, a file picked, Begin clicked.
+	/// At the dialog level: ChoToCSVConverterForm shown, a file picked, Begin clicked.
 	/// </summary>
-	public class J05ChoToCsvFormTests
+	public class ChoToCsvFormTests
 	{
 		// 101: 2 extra values, 3 attributes, 2 tasks of 3 concepts, none concept present.
 		internal const string Cho = "101 2 3 2 1\n5 1\n3\n1 2 1\n2 1 2\n3 3 1\n2 12\n3\n2 2 2\n1 3 3\n3 1 2\n4 9\n";

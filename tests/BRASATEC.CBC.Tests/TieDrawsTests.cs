@@ -6,9 +6,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J10: the constraints of a ConstraintInfo applied to HB draws by TieDraws.DoTieDraws.
+	/// The constraints of a ConstraintInfo applied to HB draws by TieDraws.DoTieDraws.
 	/// </summary>
-	public class J10TieDrawsTests
+	public class TieDrawsTests
 	{
 		// 3 attributes: a part-worth one of 3 levels and two linear ones; a none utility (6 utilities).
 		private const string Hbu = "3 1 1 1\n3 3 3\n0 1 1\n0\n0\n";

@@ -6,15 +6,15 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J5: a CHO file converted to a single CSV file by ChoToCSVConverter.
+	/// A CHO file converted to a single CSV file by ChoToCSVConverter.
 	/// </summary>
-	public class J05ChoToCsvTests
+	public class ChoToCsvTests
 	{
 		[Fact]
 		public void EachConceptBecomesARowWithTheCulturesSeparator()
 		{
 			string strDir = TestSupport.TempDir();
-			string strCho = TestSupport.WriteFile(strDir, "study.cho", J03ChoReadTests.Cho);
+			string strCho = TestSupport.WriteFile(strDir, "study.cho", ChoReadTests.Cho);
 			string strCsv = Path.Combine(strDir, "study.csv");
 			CultureInfo culture = new CultureInfo("en-US");
 			culture.TextInfo.ListSeparator = ";";
@@ -37,7 +37,7 @@ namespace BRASATEC.Tests
 		public void DualResponseChoIsRefused()
 		{
 			string strDir = TestSupport.TempDir();
-			string strCho = TestSupport.WriteFile(strDir, "dual.cho", J03ChoReadTests.Dual);
+			string strCho = TestSupport.WriteFile(strDir, "dual.cho", ChoReadTests.Dual);
 			string strCsv = Path.Combine(strDir, "dual.csv");
 			string strResults = string.Empty;
 			bool bResult = true;

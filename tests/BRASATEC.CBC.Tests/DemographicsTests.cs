@@ -6,15 +6,15 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J7: the extra values of a CHO file extracted to CSV by ChoDemographicExtractor.
+	/// The extra values of a CHO file extracted to CSV by ChoDemographicExtractor.
 	/// </summary>
-	public class J07DemographicsTests
+	public class DemographicsTests
 	{
 		[Fact]
 		public void HeaderThenOneRowPerRespondent()
 		{
 			string strDir = TestSupport.TempDir();
-			string strCho = TestSupport.WriteFile(strDir, "study.cho", J03ChoReadTests.Cho.Replace("\n5 1\n", "\n5.5 1\n"));
+			string strCho = TestSupport.WriteFile(strDir, "study.cho", ChoReadTests.Cho.Replace("\n5 1\n", "\n5.5 1\n"));
 			string strCsv = Path.Combine(strDir, "demo.csv");
 			string strResults = string.Empty;
 			bool bResult = false;
@@ -34,7 +34,7 @@ namespace BRASATEC.Tests
 		public void UnreadableRecordFailsWithItsMessage()
 		{
 			string strDir = TestSupport.TempDir();
-			string strCho = TestSupport.WriteFile(strDir, "bad.cho", J03ChoReadTests.Cho.Replace("7 0", "7 x"));
+			string strCho = TestSupport.WriteFile(strDir, "bad.cho", ChoReadTests.Cho.Replace("7 0", "7 x"));
 			string strResults = string.Empty;
 			bool bResult = true;
 

@@ -10,10 +10,10 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J11 at the dialog level: UtilityCalibrateForm shown, the files picked, the scale typed, Begin
+	/// At the dialog level: UtilityCalibrateForm shown, the files picked, the scale typed, Begin
 	/// clicked. The form lowercases its paths, so the files live under TempDir's lowercase names.
 	/// </summary>
-	public class J11CalibrateFormTests
+	public class CalibrateFormTests
 	{
 		// One attribute of two part-worth levels, no none, no labels, one respondent.
 		private const string Hbu = "1 0 1 1\n2\n0\n0\n0\n7 0 0 10 0 2 1 -1\n";

@@ -8,9 +8,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J1: a single-CSV data set read through CBCData (SingleCSV) and CSVChoiceFile.
+	/// A single-CSV data set read through CBCData (SingleCSV) and CSVChoiceFile.
 	/// </summary>
-	public class J01SingleCsvTests
+	public class SingleCsvTests
 	{
 		// Respondent 1: 2 tasks of 2 concepts; respondent 2: 1 task. Price holds fractional values.
 		private const string Rows =

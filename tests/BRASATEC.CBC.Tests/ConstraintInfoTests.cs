@@ -9,9 +9,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J8: the study's constraints in ConstraintInfo, their import and legacy conversions, and XML.
+	/// The study's constraints in ConstraintInfo, their import and legacy conversions, and XML.
 	/// </summary>
-	public class J08ConstraintInfoTests
+	public class ConstraintInfoTests
 	{
 		private static ConstraintInfo ThreeKinds()
 		{

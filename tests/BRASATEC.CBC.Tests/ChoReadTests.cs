@@ -6,9 +6,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J3: a CHO or CHS data set read through CBCData (LegacyCho) and LegacyChoFile, and summarised.
+	/// A CHO or CHS data set read through CBCData (LegacyCho) and LegacyChoFile, and summarised.
 	/// </summary>
-	public class J03ChoReadTests
+	public class ChoReadTests
 	{
 		// 101: 2 extra values, 3 attributes, 2 tasks of 3 concepts (the second answered none).
 		// 102: 2 extra values, 1 task of 2 concepts. Both with a none concept.

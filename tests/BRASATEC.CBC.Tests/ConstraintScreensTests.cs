@@ -10,10 +10,10 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J9: the constraint screens on real forms: ConstraintForm, AddConstraintForm,
+	/// The constraint screens on real forms: ConstraintForm, AddConstraintForm,
 	/// AddConstraintGridForm and ConstraintView.
 	/// </summary>
-	public class J09ConstraintScreensTests
+	public class ConstraintScreensTests
 	{
 		/// <summary>
 		/// Brand is categorical, Price and Size linear, Shape part-worth (offered by no kind).

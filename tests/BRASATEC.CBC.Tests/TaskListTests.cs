@@ -9,9 +9,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J4: the study's task list kept by CBCData, its dirty events and the checks of QueryErrors.
+	/// The study's task list kept by CBCData, its dirty events and the checks of QueryErrors.
 	/// </summary>
-	public class J04TaskListTests
+	public class TaskListTests
 	{
 		// Respondent 1 has 2 tasks, respondent 2 has 3.
 		private const string Data =

@@ -8,9 +8,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J6 at the dialog level: ChoToChsConverterForm shown, both files picked, Begin clicked.
+	/// At the dialog level: ChoToChsConverterForm shown, both files picked, Begin clicked.
 	/// </summary>
-	public class J06ChoToChsFormTests
+	public class ChoToChsFormTests
 	{
 		[Fact]
 		public void BeginNeedsBothFilesAndWritesTheChsFileBesideTheChoFile()
@@ -18,7 +18,7 @@ namespace BRASATEC.Tests
 			TestSupport.RunSta(() =>
 			{
 				string strDir = TestSupport.TempDir();
-				string strCho = TestSupport.WriteFile(strDir, "study.cho", J05ChoToCsvFormTests.Cho);
+				string strCho = TestSupport.WriteFile(strDir, "study.cho", ChoToCsvFormTests.Cho);
 				string strPoints = TestSupport.WriteFile(strDir, "points.csv", "101,10,20,30,40,0,50,25,25\n");
 				string strChs = Path.ChangeExtension(strCho, ".chs");
 				List<string> astrReports = new List<string>();
@@ -57,7 +57,7 @@ namespace BRASATEC.Tests
 					form.ReportToUser += s => astrReports.Add(s);
 					TestSupport.ShowModalAndDrive(form, f =>
 					{
-						TestSupport.Find<Control>(form, "browserCho").Controls["txtFileName"].Text = TestSupport.WriteFile(strDir, "study.cho", J05ChoToCsvFormTests.Cho);
+						TestSupport.Find<Control>(form, "browserCho").Controls["txtFileName"].Text = TestSupport.WriteFile(strDir, "study.cho", ChoToCsvFormTests.Cho);
 						TestSupport.Find<Control>(form, "browserResponse").Controls["txtFileName"].Text = TestSupport.WriteFile(strDir, "points.csv", "999,1,2,3,4,5,6,7,8\n");
 						TestSupport.Field<ToolStripStatusLabel>(form, "toolStripLabelBegin").PerformClick();
 					});

@@ -6,9 +6,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J6: a CHO file and a response CSV converted to a CHS file, read back by the CHS reader.
+	/// A CHO file and a response CSV converted to a CHS file, read back by the CHS reader.
 	/// </summary>
-	public class J06ChoToChsTests
+	public class ChoToChsTests
 	{
 		// 101: 2 extra values, 3 attributes, 2 tasks of 3 concepts, none concept present.
 		// 102: no extra values, 3 attributes, 2 tasks of 2 concepts, no none concept.

@@ -8,9 +8,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J11: part-worths calibrated to purchase-likelihood responses by CBCUtilityCalibrate.
+	/// Part-worths calibrated to purchase-likelihood responses by CBCUtilityCalibrate.
 	/// </summary>
-	public class J11CalibrateTests
+	public class CalibrateTests
 	{
 		// 2 part-worth attributes of 2 levels, no none, one label; respondents 1 and 2.
 		private const string HbuHeader = "2 0 1 1\n2 2\n0 0\n0\n1\nBrand\n";

@@ -9,9 +9,9 @@ using Xunit;
 namespace BRASATEC.Tests
 {
 	/// <summary>
-	/// J12: CBCDataFileView bound to a CBCData, shown in a window and driven through its controls.
+	/// CBCDataFileView bound to a CBCData, shown in a window and driven through its controls.
 	/// </summary>
-	public class J12DataFileViewTests
+	public class DataFileViewTests
 	{
 		private static T Get<T>(CBCDataFileView view, string strName) where T : Control
 		{
